@@ -29,6 +29,19 @@ namespace FireDetector
        public static Mutex[,] mtx = new Mutex[Constants.totalGWNum, Constants.totalFireDetectNum];
 
        /// <summary>
+       /// fData, mtx의 모든 slot을 읽기 전에 채운다
+       /// </summary>
+       static Constants()
+       {
+           for (int gw = 0; gw < totalGWNum; gw++)
+               for (int fd = 0; fd < totalFireDetectNum; fd++)
+               {
+                   fData[gw, fd] = new FireDetectorData();
+                   mtx[gw, fd] = new Mutex();
+               }
+       }
+
+       /// <summary>
        /// FireDetector로 보내는 command type
        /// </summary>
        public const byte COMMAND_REQUEST_DATA     = 0x01;
