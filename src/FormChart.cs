@@ -12,13 +12,13 @@ namespace FireDetector
     public class FormChart : Form
     {
         private System.Windows.Forms.Button btn;
-        public FormChart(Button btn_Chart, int id1, int id2)
+        public FormChart(Button btn_Chart, int gwID, int fdID)
         {
             // The chart button is re-enabled on close, so it is expected to be disabled by the
             // caller while this form is open.
             this.btn = btn_Chart;
-            this.GWID = id1;
-            this.FDID = id2;
+            this.GWID = gwID;
+            this.FDID = fdID;
             InitializeComponent();
 
             // IDs are zero-based array indexes; shown one-based.
