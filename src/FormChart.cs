@@ -178,7 +178,7 @@ namespace FireDetector
             this.statusStripChart.Size = new System.Drawing.Size(700, 22);
             this.statusStripChart.Text = "statusStrip";
             // 
-            // panelBackSensor
+            // panelBackChart
             // 
             this.panelBackChart.BackColor = System.Drawing.SystemColors.Control;
             this.panelBackChart.Controls.Add(this.labelID);
@@ -196,7 +196,7 @@ namespace FireDetector
             this.panelBackChart.Controls.Add(this.chartCO);
             this.panelBackChart.Dock = System.Windows.Forms.DockStyle.Fill;
             this.panelBackChart.Location = new System.Drawing.Point(0, 0);
-            this.panelBackChart.Name = "panelBackSensor";
+            this.panelBackChart.Name = "panelBackChart";
             this.panelBackChart.Size = new System.Drawing.Size(700, 718);
             // 
             // labelID

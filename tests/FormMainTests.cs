@@ -7,7 +7,7 @@ using Xunit;
 namespace FireDetector.Tests
 {
     /// <summary>
-    /// FormMain의 시작, 모니터, 차트 job
+    /// FormMain의 시작, 모니터, 차트
     /// </summary>
     public class FormMainTests
     {
@@ -44,7 +44,7 @@ namespace FireDetector.Tests
                 chart.PerformClick();
                 FormChart formChart = Application.OpenForms.OfType<FormChart>().Single();
                 Assert.False(chart.Enabled);
-                Assert.Equal("G/W ID : 1, FireDetector ID : 4", formChart.Controls.Find("panelBackSensor", false)[0].Controls[0].Text);
+                Assert.Equal("G/W ID : 1, FireDetector ID : 4", formChart.Controls.Find("panelBackChart", false)[0].Controls[0].Text);
 
                 formChart.Close();
                 Assert.True(chart.Enabled);
